@@ -1,0 +1,4 @@
+/// <summary>
+/// Callback with no arguments, signalling that a timed wait has finished.
+/// </summary>
+public delegate void TimeCompleteDelegate();
