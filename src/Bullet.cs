@@ -74,7 +74,7 @@ public class Bullet : Entity
 		this.AtkAdd = csv.AtkAdd;
 		this.HPAdd = csv.HPAdd;
 		this.DefAdd = csv.DefAdd;
-		this.AtkCDSub = csv.AtkCDSubPer;
+		this.AtkCDSub = csv.AtkCDSub;
 
 		this.AtkAddPer = csv.AtkAddPer;
 		this.HPAddPer = csv.HPAddPer;

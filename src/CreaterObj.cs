@@ -62,10 +62,10 @@ public class CreaterObj<T>  where T : LevelCreaterCsvData
     /// </summary>
     private bool CheckRate()
     {
-        // rnd is 0 to 99 and passes when at most CreateRate, so a rate of 0 still passes one time
-        // in 100.
+        // rnd is 0 to 99 and passes when below CreateRate, so a rate of 0 never passes and a rate of
+        // 100 always does.
         int rnd = Random.Range(0, 100);
-        if (CreatedNum < csvData.MaxNum && rnd <= csvData.CreateRate)
+        if (CreatedNum < csvData.MaxNum && rnd < csvData.CreateRate)
         {
             return true;
         }

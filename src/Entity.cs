@@ -41,7 +41,7 @@ public class Entity:MonoBehaviour {
         OnStart();
     }
 
-    void OnDestory() {
+    void OnDestroy() {
         Notify.Instance.RemoveObserver(GetInstanceID(), null);
     }
 

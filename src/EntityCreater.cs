@@ -36,7 +36,7 @@ public class EntityCreater : MonoBehaviour
         checkCreateTimeCounter.Logic(Time.deltaTime);
     }
 
-    private void OnDestory()
+    private void OnDestroy()
     {
         Notify.Instance.RemoveObserver(GetInstanceID());
     }

@@ -362,9 +362,8 @@ public class FightEntity : Entity {
         }
        
         HP -= value;
-        // Death only happens when HP goes below 0. A hit that lands exactly on 0 HP leaves the
-        // entity alive.
-        if (HP < 0)
+        // Death comes when HP reaches 0 or goes below it.
+        if (HP <= 0)
         {
             HP = 0;
             _IsDead = true;

@@ -17,9 +17,10 @@ public class FileLoader
     #region-- WWW提前缓存 --
     public static void CachedFiles(MonoBehaviour behavior, List<string> filePathList, Action callback)
     {
-        // An empty list returns without ever invoking callback.
+        // With nothing to load, the preload has ended at once.
         if (filePathList.Count == 0)
         {
+            callback();
             return;
         }
         CachedFile(behavior, filePathList, 0, callback);

@@ -127,6 +127,14 @@ public class GameContoller : MonoBehaviour
                 {
                     PlayerData.Instance.Hero5 = heroID;
                 }
+                else
+                {
+                    return;
+                }
+            }
+            else
+            {
+                return;
             }
         }
         else
@@ -134,8 +142,7 @@ public class GameContoller : MonoBehaviour
             // Already owned in Hero4, so no panel is shown.
             return;
         }
-        // The panel is still shown when Hero5 was full or the type matched, although no slot
-        // changed.
+        // Only reached when a slot was filled: Hero5 full or the same type as Hero4 returns above.
         imgHeroModel.sprite = Resources.Load("Textures/Models/model_" + heroData.ModelID, typeof(Sprite)) as Sprite;
         txtHeroName.text = heroData.Name;
         panelNewHero.SetActive(true);

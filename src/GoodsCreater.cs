@@ -7,13 +7,6 @@ public class GoodsCreater : EntityCreater
 {
     public int GoodsBulletID;
 
-    /// <summary>
-    /// Hides the base Start, so the timer is never created here and Update would fail on it.
-    /// </summary>
-    void Start()
-    {
-    }
-
     protected override void OnCreateCheck(float deltaTime)
     {
         base.OnCreateCheck(deltaTime);

@@ -1,7 +1,6 @@
 /// <summary>
 /// 时间倒计时工具类
 /// </summary>
-public delegate void TimeCompleteDelegate();
 /// <summary>
 /// A one-shot countdown. It stays idle until Start is called, and then runs the callback once when
 /// the time elapses.
