@@ -104,6 +104,11 @@ public class JobTests
         Assert.NotEmpty(Play.All<DestoryPartical>());
         Play.Do("wait 2");
         Assert.Equal(97, Play.One<Hero>().HP);
+        GameObject model = Play.One<MonsterCreaterWithCsv>().monsterModel_Normal;
+        Monster walker = GameObject.Instantiate(model, new Vector3(-7.9f, 4, 0), Quaternion.identity).GetComponent<Monster>();
+        walker.Init(101);
+        Play.Do("wait 0.2");
+        Assert.True(walker == null);
         Play.Do("wait 20");
         Assert.InRange(Engine.Objects.Count(o => o.name == "Bullet(Clone)"), 1, 12);
     }
