@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The host's part, which Unity plays for the real game: starts the engine with the game's scenes,
-/// runs frames of 0.02 s, and takes the commands look, click NAME and wait SECONDS.
+/// runs frames of 0.02 s, and takes the commands look, click NAME, wait SECONDS and drag NAME X Y.
 /// </summary>
 public static class Host
 {
@@ -26,24 +26,35 @@ public static class Host
     public static string Run(string line)
     {
         string[] parts = line.Trim().Split(new[] { ' ' }, 2);
-        float seconds;
+        float seconds, x, y;
+        string[] drag = parts.Length == 2 ? parts[1].Split(' ') : new string[0];
         if (parts[0] == "look") return Look();
         if (parts[0] == "click" && parts.Length == 2) return Click(parts[1]);
+        if (parts[0] == "drag" && drag.Length == 3 && float.TryParse(drag[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+            && float.TryParse(drag[2], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
+        {
+            return Drag(drag[0], x, y);
+        }
         if (parts[0] == "wait" && parts.Length == 2 && float.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
         {
             Wait(seconds);
             return string.Empty;
         }
-        return parts[0] == string.Empty ? string.Empty : "commands: look, click NAME, wait SECONDS\n";
+        return parts[0] == string.Empty ? string.Empty : "commands: look, click NAME, wait SECONDS, drag NAME X Y\n";
     }
 
-    /// <summary>The scene's name, its texts (a fighter's named after it) and its buttons.</summary>
+    /// <summary>The scene's name, its texts (a fighter's named after it), its buttons and where each fighter stands.</summary>
     public static string Look()
     {
         StringBuilder sb = new StringBuilder("scene: " + Engine.SceneName + "\n");
         foreach (GameObject o in Engine.Objects.Where(o => o.activeInHierarchy))
         {
             Text text = o.GetComponent<Text>();
+            FightEntity fighter = o.GetComponent<FightEntity>();
+            if (fighter != null)
+            {
+                sb.Append(fighter.tag + "[" + fighter.Name + "] at " + Number(o.transform.position.x) + ", " + Number(o.transform.position.y) + "\n");
+            }
             Button button = o.GetComponent<Button>();
             Button parentButton = o.transform.parent == null ? null : o.transform.parent.GetComponent<Button>();
             bool isLabel = parentButton != null && parentButton.GetComponentInChildren<Text>() == text;
@@ -70,12 +81,33 @@ public static class Host
         return string.Empty;
     }
 
+    /// <summary>Presses mouse button 0 on the named fighter, moves the mouse to the world point, and releases after 0.1 s.</summary>
+    public static string Drag(string name, float x, float y)
+    {
+        FightEntity fighter = Engine.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<FightEntity>())
+            .FirstOrDefault(f => f != null && f.Name == name);
+        if (fighter == null) return "no fighter " + name + "\n";
+        Input.mousePosition = Camera.main.WorldToScreenPoint(fighter.transform.position);
+        Input.mouseButtons[0] = true;
+        Wait(FrameTime);
+        Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(x, y, fighter.transform.position.z));
+        Wait(0.1f);
+        Input.mouseButtons[0] = false;
+        Wait(FrameTime);
+        return string.Empty;
+    }
+
     public static void Wait(float seconds)
     {
         for (int i = 0; i < Math.Round(seconds / FrameTime) && !Engine.QuitRequested; i++)
         {
             Engine.Frame(FrameTime);
         }
+    }
+
+    static string Number(float value)
+    {
+        return value.ToString("0.##", CultureInfo.InvariantCulture);
     }
 
     static bool Clickable(Button button)

@@ -109,6 +109,7 @@ public class HeroShopUICommand : MonoBehaviour
         if (PlayerData.Instance.Gold >= cost)
         {
             PlayerData.Instance.Gold -= cost;
+            (ID == 6 ? buyButton3 : buyButton2).enabled = false;
             (ID == 6 ? buyButton3 : buyButton2).GetComponentInChildren<Text>().text = "已购买";
             HeroCsvData csvLineData = CsvDataCached.GetCsvLineData<HeroCsvData>(ID);
             imgHeroModel.sprite = Resources.Load("Textures/Models/model_" + csvLineData.ModelID, typeof(Sprite)) as Sprite;

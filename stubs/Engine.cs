@@ -237,6 +237,7 @@ namespace UnityEngine
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         static HashSet<long> touching = new HashSet<long>();
         static string pendingScene;
+        static bool mouseWasDown;
         internal static float time;
 
         /// <summary>The host's scene builders by scene name; LoadScene runs one.</summary>
@@ -257,6 +258,7 @@ namespace UnityEngine
             toDestroy.Clear();
             touching.Clear();
             pendingScene = null;
+            mouseWasDown = false;
             SceneName = null;
             QuitRequested = false;
         }
@@ -286,6 +288,8 @@ namespace UnityEngine
                 }
             }
             Triggers();
+            if (Input.mouseButtons[0] && !mouseWasDown) MouseDown();
+            mouseWasDown = Input.mouseButtons[0];
             foreach (MonoBehaviour b in running)
             {
                 if (IsRunning(b)) Send(b, "Update");
@@ -424,6 +428,16 @@ namespace UnityEngine
                 }
             }
             touching = now;
+        }
+
+        /// <summary>OnMouseDown on the first made active object whose BoxCollider2D holds the mouse's world point.</summary>
+        static void MouseDown()
+        {
+            Vector3 point = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            BoxCollider2D hit = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<BoxCollider2D>())
+                .FirstOrDefault(c => c.enabled && Math.Abs(c.transform.position.x + c.offset.x - point.x) * 2 <= c.size.x * c.transform.localScale.x
+                    && Math.Abs(c.transform.position.y + c.offset.y - point.y) * 2 <= c.size.y * c.transform.localScale.y);
+            if (hit != null) hit.gameObject.SendMessage("OnMouseDown");
         }
 
         static bool Overlap(BoxCollider2D a, BoxCollider2D b)

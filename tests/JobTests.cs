@@ -65,7 +65,7 @@ public class JobTests
         Assert.True(Play.Sees("text NewHeroPanel/HeroName: 弓手"));
         Play.Do("click CloseNewHero");
         Assert.False(Play.Sees("NewHeroPanel"));
-        Assert.True(Play.Sees("button BuyHero5 [已购买]"));
+        Assert.True(Play.Sees("button BuyHero5 [已购买] (can't click)"));
     }
 
     [Fact]
@@ -353,20 +353,12 @@ public class JobTests
     {
         Play.NewPlayer();
         Play.Stage("初入森林");
-        Play.Do("click Confirm");
-        Hero hero = Play.One<Hero>();
-        Vector3 screen = Camera.main.WorldToScreenPoint(hero.transform.position);
-        Input.mousePosition = screen;
-        Input.mouseButtons[0] = true;
-        hero.gameObject.SendMessage("OnMouseDown");
-        Input.mousePosition = screen + new Vector3(0, 72, 0);
-        Play.Do("wait 0.1");
-        Assert.Equal(1, hero.transform.position.y, 3);
-        Input.mouseButtons[0] = false;
-        Play.Do("wait 0.1");
-        Input.mousePosition = screen;
-        Play.Do("wait 0.1");
-        Assert.Equal(1, hero.transform.position.y, 3);
+        Play.Do("click Confirm", "drag 剑士 -6 1");
+        Assert.True(Play.Sees("Hero[剑士] at -6, 1\n"));
+        Input.mousePosition = Vector3.zero;
+        Play.Do("wait 0.1", "click Menu", "drag 剑士 -6 2");
+        Assert.True(Play.Sees("Hero[剑士] at -6, 1\n"));
+        Assert.Equal("no fighter 无名\n", Host.Run("drag 无名 0 0"));
     }
 
     [Fact]
