@@ -32,8 +32,8 @@ public class BGMoveController : MonoBehaviour {
         }
         else if (rect1.anchoredPosition.x <= -width)
         {
-            rect1.anchoredPosition = new Vector2(width, rect2.anchoredPosition.y);
-            rect2.anchoredPosition = new Vector2(0, rect1.anchoredPosition.y);
+            rect1.anchoredPosition = new Vector2(width, rect1.anchoredPosition.y);
+            rect2.anchoredPosition = new Vector2(0, rect2.anchoredPosition.y);
 
         }
             

@@ -108,12 +108,14 @@ public class ConfirmWinController : MonoBehaviour
             if (confirmCallback())
             {
                 HideMe();
+                cancelCallback = null;
             }
             confirmCallback = null;
         }
         else
         {
             me.gameObject.SetActive(false);
+            cancelCallback = null;
         }
     }
 

@@ -479,9 +479,8 @@ public class FightEntity : Entity {
             TimeCounter_ChangeBulletID.ForceCallback();//强行回调一遍
             for (int i = 0; i < _BulletID.Length; i++)
             {
-                // The item's value is subtracted from each bullet ID, so the ID shifts by that
-                // offset rather than being set to it.
-                _BulletID[i].Value -= goodsBullet.ChangeBulletID;
+                // Every slot fires the item's bullet until the timer puts the base IDs back.
+                _BulletID[i].Value = goodsBullet.ChangeBulletID;
 
             }
             TimeCounter_ChangeBulletID.Start(goodsBullet.ContinueTime);

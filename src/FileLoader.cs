@@ -60,9 +60,8 @@ public class FileLoader
 
         if (www.isDone)
         {
-            // LoadFileLines returns cached entries as they are, so these lines never pass through
-            // DesDecrypt.
-            cachedFiles[url] = www.text.Split(new string[] { "\r\n" }, StringSplitOptions.None);
+            // Decrypted as LoadFileLines does, which returns cached entries as they are.
+            cachedFiles[url] = System.Text.Encoding.UTF8.GetString(DesDecrypt(www.bytes)).Split(new string[] { "\r\n" }, StringSplitOptions.None);
         }
         callback();
     }
@@ -86,6 +85,7 @@ public class FileLoader
         string[] result = null;
 
         byte[] datas = DesDecrypt(www.bytes);
+        www.Dispose();
         string content = System.Text.Encoding.UTF8.GetString(datas);
 
         // Splits only on CRLF; a file with LF line endings comes back as a single line.

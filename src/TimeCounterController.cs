@@ -20,12 +20,13 @@ public class TimeCounterController : MonoBehaviour {
         lock (timeCounterList)
         {
             List<TimeCounter> timeCounterCompleteList = new List<TimeCounter>();
-            // Completed counters are removed after the loop, since a list cannot change while
-            // enumerated.
-            foreach (var timeCounter in timeCounterList)
+            // A copy is enumerated, so a callback may add counters. Completed counters are removed
+            // after the loop; one that was never started is kept until it runs.
+            foreach (var timeCounter in timeCounterList.ToArray())
             {
+                bool isRunning = !timeCounter.IsComplete;
                 timeCounter.Logic(Time.deltaTime);
-                if (timeCounter.IsComplete)
+                if (isRunning && timeCounter.IsComplete)
                 {
                     Debug.Log("complete");
                     timeCounterCompleteList.Add(timeCounter);

@@ -63,6 +63,7 @@ namespace UnityEngine
         public string error { get; private set; }
         public byte[] bytes { get; private set; }
         public string text { get { return Encoding.UTF8.GetString(bytes); } }
+        public void Dispose() { }
     }
 
     public class WaitForFixedUpdate { }

@@ -237,6 +237,12 @@ public class JobTests
         Play.Do("click Cancel");
         Assert.True(cancelled);
         Assert.False(Play.Sees("继续吗?"));
+        cancelled = false;
+        ConfirmWinController.ShowChooseWin("继续吗?", () => true, () => cancelled = true);
+        Play.Do("click Confirm");
+        ConfirmWinController.ShowChooseWin("再来?");
+        Play.Do("click Cancel");
+        Assert.False(cancelled);
 
         string typed = null;
         InputController.Show("你的名字", (win, text) => typed = text);
@@ -325,6 +331,16 @@ public class JobTests
         Play.Do("wait 0.2", "wait 2");
         Assert.Equal(1, calls);
         Assert.True(counter.IsComplete);
+
+        TimeCounter chained = new TimeCounter(1, () => calls++);
+        TimeCounter later = new TimeCounter(1, () => calls++);
+        TimeCounterController.AddTimeCounter(new TimeCounter(1, () => TimeCounterController.AddTimeCounter(chained, true)), true);
+        TimeCounterController.AddTimeCounter(later, false);
+        Play.Do("wait 1.1");
+        later.Start();
+        Play.Do("wait 2.2");
+        Assert.Equal(3, calls);
+        Assert.DoesNotContain("InvalidOperationException", Play.Log.ToString());
     }
 
     [Fact]

@@ -173,6 +173,12 @@ public class RuleTests
         Assert.Equal(3, hero.Def);
         Play.Do("wait 5");
         Assert.Equal(2, hero.Def);
+        Bullet fire = Goods(hero, 22);
+        fire.AtkAdd = 0;
+        fire.ChangeBulletID = 2;
+        hero.GoodsEffect(fire);
+        Play.Do("wait 1.5");
+        Assert.Contains(Play.All<Bullet>(), b => b.IsUsing && b.ConfigID == 2);
     }
 
     [Fact]
