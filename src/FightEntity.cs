@@ -492,7 +492,7 @@ public class FightEntity : Entity {
             TimeCounter_Scale.ForceCallback();
             // A uniform absolute scale is applied. The original is restored from BaseScaleVector3
             // when the timer runs out.
-            this.transform.localScale = new Vector3(goodsBullet.Scale, goodsBullet.Scale, goodsBullet.Scale); ;
+            this.transform.localScale = new Vector3(goodsBullet.Scale, goodsBullet.Scale, goodsBullet.Scale);
             TimeCounter_Scale.Start(goodsBullet.ContinueTime);
 
         }

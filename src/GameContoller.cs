@@ -193,7 +193,6 @@ public class GameContoller : MonoBehaviour
         Vector3 viewPos = Camera.main.ScreenToViewportPoint(screenPos);
         Vector3 worldPos = Camera.main.ViewportToWorldPoint(viewPos);
 
-        Vector3 position1 = heroObj.transform.position;
         // Each live skill hero gets z one lower than the last, e.g. 0, -1, -2, so they do not
         // share a depth.
         heroObj.transform.position = new Vector3(worldPos.x, worldPos.y, -skillHeroNum);
@@ -214,7 +213,7 @@ public class GameContoller : MonoBehaviour
         if (heroID > 0)
         {
             GameObject _heroObj = GameObject.Instantiate(heroModel);
-            _heroObj.transform.position = Direction.GetScreenVector3("HeroPosition" + heroIndex);
+            _heroObj.transform.position = Direction.GetScreenVector3(Direction.HeroPosition + heroIndex);
             var _hero = _heroObj.GetComponentInChildren<Hero>();
             _hero.Init(heroIndex);
             return _heroObj;

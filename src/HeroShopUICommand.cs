@@ -85,18 +85,16 @@ public class HeroShopUICommand : MonoBehaviour
     {
         if (ID == 5)
         {
-            PlayerData playerData = PlayerData.Instance;
             if (_BuyHero(ID, 2500))
             {
-                playerData.Hero2 = ID;
+                PlayerData.Instance.Hero2 = ID;
             }
         }
         else if (ID == 6)
         {
-            PlayerData playerData = PlayerData.Instance;
             if (_BuyHero(ID, 8000))
             {
-                playerData.Hero3 = ID;
+                PlayerData.Instance.Hero3 = ID;
             }
         }
     }

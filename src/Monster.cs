@@ -140,8 +140,7 @@ public class Monster : FightEntity
     private void AddChallenge()
     {
 
-        int value = (int)GameState.Hard;
-        PowerUp(value);
+        PowerUp(GameState.Hard);
     }
 
     private void RefreshSliderUI()

@@ -36,7 +36,7 @@ public class NotifyData {
         {
             return System.String.Empty;
         }
-        return ((object)data).ToString();
+        return data.ToString();
     }
 
     public int GetIntData(string key)

@@ -15,7 +15,7 @@ public class UIDragMove : MonoBehaviour , IPointerDownHandler, IDragHandler, IPo
 	public Action<PointerEventData> OnPointerDownCallback;
 	public Action<PointerEventData> OnEndDragCallback;
 
-	private Vector2 offset = default(Vector3);
+	private Vector2 offset = default(Vector2);
 	private RectTransform canvas;
 	private RectTransform uiRect;
 
