@@ -18,12 +18,12 @@ public class BGMoveController : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         movespeed = speed * Time.deltaTime;
-        Vector3 moveSpeed = Vector3.left * movespeed;
+        Vector3 moveOffset = Vector3.left * movespeed;
 
         RectTransform rect1 = bg1.GetComponent<RectTransform>();
         RectTransform rect2 = bg2.GetComponent<RectTransform>();
-        rect2.Translate(moveSpeed);
-        rect1.Translate(moveSpeed);
+        rect2.Translate(moveOffset);
+        rect1.Translate(moveOffset);
 
         if (rect2.anchoredPosition.x <= -width)
         {

@@ -291,16 +291,16 @@ public class FightEntity : Entity {
         // AtkCD and BulletID are '|'-separated lists read pairwise. BulletID needs at least as
         // many entries as AtkCD, or indexing it throws. A non-numeric entry makes Convert.ToInt32
         // throw.
-        var cdStrArry = mCsvData.AtkCD.Split('|');
-        var bulletStrArry = mCsvData.BulletID.Split('|');
-        _AtkCD = new EncryInt[cdStrArry.Length];
-        _BulletID = new EncryInt[bulletStrArry.Length];
-        _BaseAtkCD = new EncryInt[cdStrArry.Length];
-        _BaseBulletID = new EncryInt[bulletStrArry.Length];
-        for (int i = 0; i < cdStrArry.Length; i++)
+        var cdStrArray = mCsvData.AtkCD.Split('|');
+        var bulletStrArray = mCsvData.BulletID.Split('|');
+        _AtkCD = new EncryInt[cdStrArray.Length];
+        _BulletID = new EncryInt[bulletStrArray.Length];
+        _BaseAtkCD = new EncryInt[cdStrArray.Length];
+        _BaseBulletID = new EncryInt[bulletStrArray.Length];
+        for (int i = 0; i < cdStrArray.Length; i++)
         {
-            int cd = System.Convert.ToInt32(cdStrArry[i]);
-            int bulletId = System.Convert.ToInt32(bulletStrArry[i]);
+            int cd = System.Convert.ToInt32(cdStrArray[i]);
+            int bulletId = System.Convert.ToInt32(bulletStrArray[i]);
             _AtkCD[i] = new EncryInt(cd);
             _BaseAtkCD[i] = new EncryInt(cd);
 
@@ -308,7 +308,7 @@ public class FightEntity : Entity {
             _BaseBulletID[i] = new EncryInt(bulletId);
         }
         // There is one attack timer per cooldown entry, and every timer starts at 0.
-        AtkTimeCounter = new float[cdStrArry.Length];
+        AtkTimeCounter = new float[cdStrArray.Length];
         InitModel();
         OnResetConfig(ConfigID);
         RefreshUI();

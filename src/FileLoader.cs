@@ -94,7 +94,7 @@ public class FileLoader
         return result;
     }
 
-    private static string[] GetDescryFileLines(string url)
+    private static string[] GetDecryptedFileLines(string url)
     {
         string[] result = null;
         byte[] datas = DesDecrypt(File.ReadAllBytes(url));

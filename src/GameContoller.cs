@@ -186,10 +186,10 @@ public class GameContoller : MonoBehaviour
         hero.InitWithHeroID(csvLineData.HeroID);
 
         SpriteRenderer sr = heroObj.GetComponent<SpriteRenderer>();
-        float heroWitdh = sr.sprite.rect.width;
+        float heroWidth = sr.sprite.rect.width;
 
         // Places the hero one sprite width (in pixels) from the left edge, halfway up the screen.
-        Vector2 screenPos = new Vector2(heroWitdh, Screen.height / 2);
+        Vector2 screenPos = new Vector2(heroWidth, Screen.height / 2);
         Vector3 viewPos = Camera.main.ScreenToViewportPoint(screenPos);
         Vector3 worldPos = Camera.main.ViewportToWorldPoint(viewPos);
 
@@ -212,11 +212,11 @@ public class GameContoller : MonoBehaviour
     {
         if (heroID > 0)
         {
-            GameObject _heroObj = GameObject.Instantiate(heroModel);
-            _heroObj.transform.position = Direction.GetScreenVector3(Direction.HeroPosition + heroIndex);
-            var _hero = _heroObj.GetComponentInChildren<Hero>();
-            _hero.Init(heroIndex);
-            return _heroObj;
+            GameObject heroObj = GameObject.Instantiate(heroModel);
+            heroObj.transform.position = Direction.GetScreenVector3(Direction.HeroPosition + heroIndex);
+            var hero = heroObj.GetComponentInChildren<Hero>();
+            hero.Init(heroIndex);
+            return heroObj;
         }
         return null;
     }

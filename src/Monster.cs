@@ -159,12 +159,12 @@ public class Monster : FightEntity
     /// </summary>
     public void PowerUp(int value)
     {
-        float precent = value / 100f;
+        float percent = value / 100f;
         BaseAtk += (value);
-        BaseMaxHP = BaseMaxHP + (int)(BaseMaxHP * precent);
+        BaseMaxHP = BaseMaxHP + (int)(BaseMaxHP * percent);
         BaseDef += (int)(value * 0.7f);
-        Prize = Prize + (int)(precent * Prize);
-        PrizePower = PrizePower + (int)(precent * PrizePower);
+        Prize = Prize + (int)(percent * Prize);
+        PrizePower = PrizePower + (int)(percent * PrizePower);
         for (int i = 0; i < _BaseAtkCD.Length; i++)
         {
             _BaseAtkCD[i].Value -= value*2;

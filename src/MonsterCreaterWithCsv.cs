@@ -62,7 +62,7 @@ public class MonsterCreaterWithCsv : EntityCreater
         var monsterScript = obj.GetComponent<Monster>();
         monsterScript.Init(csvData.MonsterModelID);
 
-        SpriteRenderer moneySR = obj.GetComponent<SpriteRenderer>();
+        SpriteRenderer monsterSR = obj.GetComponent<SpriteRenderer>();
 
         //BOSS 屏幕右上角显示，
         if (monsterScript.IsBoss)
@@ -70,7 +70,7 @@ public class MonsterCreaterWithCsv : EntityCreater
             
             // The boss is scaled so its sprite spans 400 units of its pixel width; a
             // 200-pixel-wide sprite gets scale 2.
-            float width = moneySR.sprite.rect.width;
+            float width = monsterSR.sprite.rect.width;
             float scale = 400f / width;
             // 133 pixels left of the right screen edge; only the world x is used, and y and z stay
             // at the spawn position.
@@ -86,7 +86,7 @@ public class MonsterCreaterWithCsv : EntityCreater
 
         monsterScript.PowerUp(csvData.PowerUp);
         //Color 16进制代码
-        moneySR.color = GlobalColor.ToColor(csvData.Color);
+        monsterSR.color = GlobalColor.ToColor(csvData.Color);
         
     }
 

@@ -24,10 +24,10 @@ public class TollgateUICommand : MonoBehaviour
         txtGold.text = PlayerData.Instance.Gold.ToString();
 
         var list = CsvDataCached.GetCsvFileDatas<LevelsCsvData>();
-        var list2 = list.Values.ToList();
-        var userLostLv = PlayerData.Instance.TollgateLevel;
+        var levelList = list.Values.ToList();
+        var tollgateLevel = PlayerData.Instance.TollgateLevel;
         // Stage numbers are 1-based and follow the dictionary's value order, not the row IDs.
-        for (int i = 1; i <= list2.Count; i++)
+        for (int i = 1; i <= levelList.Count; i++)
         {
             GameObject buttonObj = GameObject.Instantiate(stageButtonModal);
             buttonObj.transform.SetParent(stageButtonParent.transform, false);
@@ -39,11 +39,11 @@ public class TollgateUICommand : MonoBehaviour
             {
                 StartGame(stage + "_1");
             });
-            stageButton.txtName.text = list2[i - 1].Name;
-            stageButton.txtStar.text = list2[i - 1].Star;
+            stageButton.txtName.text = levelList[i - 1].Name;
+            stageButton.txtStar.text = levelList[i - 1].Star;
 
             // With TollgateLevel 2, stages 1 to 3 stay playable and stage 4 onward is locked.
-            if (userLostLv + 1 < i)
+            if (tollgateLevel + 1 < i)
             {
                 btn.interactable = false;
                 stageButton.lockObj.SetActive(true);

@@ -44,11 +44,11 @@ public class UIDragMove : MonoBehaviour , IPointerDownHandler, IDragHandler, IPo
 		}
 
 		this.GetComponent<RectTransform>().localScale = new Vector3(1,1,1);
-        Vector2 localPos = eventData.position;
+        Vector2 screenPos = eventData.position;
 		Vector2 position;
 		// enterEventCamera is null for overlay canvases, and the conversion then uses screen space
 		// directly.
-		bool isSucceed = RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas, localPos, eventData.enterEventCamera, out position);
+		bool isSucceed = RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas, screenPos, eventData.enterEventCamera, out position);
 		if (isSucceed) {
 			// With the element at (100,50) and the pointer at (90,40), the offset is (10,10); if
 			// the conversion fails, the previous offset is kept.
@@ -67,9 +67,9 @@ public class UIDragMove : MonoBehaviour , IPointerDownHandler, IDragHandler, IPo
         if (!DragAble) { return; }
         state = DragMoveState.drag;
 
-        Vector2 localPos = eventData.position;
+        Vector2 screenPos = eventData.position;
 		Vector2 position;
-		bool isSucceed = RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas, localPos, eventData.enterEventCamera, out position);
+		bool isSucceed = RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas, screenPos, eventData.enterEventCamera, out position);
 		if (isSucceed) {
 			uiRect.anchoredPosition = offset + position;
 		}
