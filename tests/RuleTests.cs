@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules, branches and error paths that the jobs rest on, and the mended faults.
+/// The rules, branches and error paths that the jobs rest on.
 /// </summary>
 public class RuleTests
 {
